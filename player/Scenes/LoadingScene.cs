@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace SequinsPlayer
+{
+	public static class LoadingScene
+	{
+		public static void Build()
+		{
+			Kit.Cam("Main Camera", new Vector3(0, 0, -10), 5, "MainCamera");
+		}
+	}
+}

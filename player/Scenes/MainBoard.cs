@@ -1,0 +1,9 @@
+namespace SequinsPlayer
+{
+	public static class MainBoard
+	{
+		public static void Build()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace SequinsPlayer
+{
+	public static class MainRoulette
+	{
+		public static void Build()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace SequinsPlayer
+{
+	public static class MainSelect
+	{
+		public static void Build()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace SequinsPlayer
+{
+	public static class MainSmallParts
+	{
+		public static void Build()
+		{
+		}
+	}
+}

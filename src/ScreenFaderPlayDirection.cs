@@ -1,0 +1,1 @@
+public enum ScreenFaderPlayDirection { FadeInOut, FadeOutIn, FadeIn, FadeOut }

@@ -1,0 +1,47 @@
+using System.IO;
+using SequinsPlayer;
+using UnityEngine;
+
+namespace Tests
+{
+	/// <summary>
+	/// Starts the player on a scene with a fresh data folder and the shipped resources, and keeps what
+	/// it prints.
+	/// </summary>
+	public class TestKit
+	{
+		public readonly StringWriter Output = new StringWriter();
+		public readonly Player Player;
+		public readonly string Data;
+
+		public static string Root
+		{
+			get
+			{
+				string dir = Directory.GetCurrentDirectory();
+				while (!Directory.Exists(Path.Combine(dir, "resources"))) dir = Path.GetDirectoryName(dir);
+				return dir;
+			}
+		}
+
+		public TestKit(string scene, string data = null)
+		{
+			Data = data ?? Path.Combine(Path.GetTempPath(), "sequins-test-" + Path.GetRandomFileName());
+			Player = new Player(Output, Path.Combine(Root, "resources"), Data);
+			Player.Load(scene);
+		}
+
+		/// <summary>Runs command lines and gives what they printed.</summary>
+		public string Run(params string[] lines)
+		{
+			int start = Output.GetStringBuilder().Length;
+			foreach (string line in lines) Player.Execute(line);
+			return Output.ToString().Substring(start);
+		}
+
+		public static T Find<T>(string path) where T : Component
+		{
+			return Host.FindPath(path).GetComponent<T>();
+		}
+	}
+}
