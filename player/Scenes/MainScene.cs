@@ -12,6 +12,9 @@ namespace SequinsPlayer
 		public static Camera UiCamera;
 		public static GameObject Ui;
 		public static Game Game;
+		// The main menu screen and the bonus panel (the prize wheel lives in it); parts add to them.
+		public static GameObject Menu;
+		public static GameObject BonusPanel;
 
 		public static void Build()
 		{
@@ -19,6 +22,9 @@ namespace SequinsPlayer
 			Ui = Kit.UiRoot(out UiCamera);
 			Game = Kit.Obj("Game").AddComponent<Game>();
 			Game.UICam = UiCamera.gameObject;
+			Menu = Kit.Obj("Menu", Ui);
+			Game.mainPanel = Menu;
+			BonusPanel = Kit.Obj("BonusPanel", Ui, false);
 			GameObject controller = Kit.Obj("SceneController");
 			SceneController scenes = controller.AddComponent<SceneController>();
 			scenes.loadingScreen = Kit.Obj("LoadingScreen", Ui, false);
