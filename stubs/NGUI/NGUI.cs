@@ -181,6 +181,7 @@ public abstract class UITweener : MonoBehaviour
 	{
 		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		tweenFactor = duration > 0f ? Mathf.Clamp01(tweenFactor + direction * dt / duration) : (direction > 0f ? 1f : 0f);
+		if (tweenFactor > 0.9999f) tweenFactor = 1f; else if (tweenFactor < 0.0001f) tweenFactor = 0f;
 		Sample();
 		if (direction > 0f ? tweenFactor >= 1f : tweenFactor <= 0f) enabled = false;
 	}
