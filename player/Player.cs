@@ -49,6 +49,9 @@ namespace SequinsPlayer
 			if (a.Length == 0 || a[0].StartsWith("#")) {
 				return true;
 			}
+			// Object names may hold spaces ("UI Root"): a path is the rest of the line, less png's file.
+			string rest = line.Trim().Substring(a[0].Length).Trim();
+			string path = a[0] == "png" && a.Length > 2 ? rest.Substring(0, rest.LastIndexOf(' ')).Trim() : rest;
 			output.WriteLine("> " + line.Trim());
 			try {
 				switch (a[0]) {
@@ -56,11 +59,11 @@ namespace SequinsPlayer
 				case "down": Down(int.Parse(a[1]), Point(a[2], a[3])); break;
 				case "move": Move(int.Parse(a[1]), Point(a[2], a[3])); break;
 				case "up": Up(int.Parse(a[1])); break;
-				case "click": Click(a[1]); break;
-				case "tree": Tree(a.Length > 1 ? Find(a[1]).transform : null); break;
-				case "show": Show(a[1]); break;
+				case "click": Click(path); break;
+				case "tree": Tree(path.Length > 0 ? Find(path).transform : null); break;
+				case "show": Show(path); break;
 				case "prefs": foreach (KeyValuePair<string, object> p in PlayerPrefs.All) output.WriteLine(p.Key + " = " + Format(p.Value)); break;
-				case "png": Png(a[1], a[2]); break;
+				case "png": Png(path, a[a.Length - 1]); break;
 				case "load": Load(a[1]); break;
 				case "quit": return false;
 				default: output.WriteLine("unknown command; commands: frames N, down ID X Y, move ID X Y, up ID, click PATH, tree [PATH], show PATH, prefs, png PATH FILE, load SCENE, quit"); break;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.CompilerServices;
 using SequinsPlayer;
 using UnityEngine;
 
@@ -14,15 +15,8 @@ namespace Tests
 		public readonly Player Player;
 		public readonly string Data;
 
-		public static string Root
-		{
-			get
-			{
-				string dir = Directory.GetCurrentDirectory();
-				while (!Directory.Exists(Path.Combine(dir, "resources"))) dir = Path.GetDirectoryName(dir);
-				return dir;
-			}
-		}
+		public static string Root { get { return Path.GetDirectoryName(Here()); } }
+		static string Here([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
 
 		public TestKit(string scene, string data = null)
 		{

@@ -366,7 +366,7 @@ namespace UnityEngine
 		/// <summary>Empties the world and the clocks (a fresh start of the program).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) go.destroyed = true;
+			foreach (GameObject go in objects.ToList()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); errors.Clear();
 			Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; quit = false; ActiveScene = ""; loading = 0;
 			Input.touches.Clear();
