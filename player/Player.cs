@@ -203,7 +203,8 @@ namespace SequinsPlayer
 						output.WriteLine("    " + f.Name + " = " + Format(f.GetValue(c)));
 					}
 					foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
-						if (p.CanRead && p.GetIndexParameters().Length == 0) {
+						// Reading Renderer.material would give the renderer its own copy.
+						if (p.CanRead && p.GetIndexParameters().Length == 0 && !(c is Renderer && p.Name == "material")) {
 							output.WriteLine("    " + p.Name + " = " + Format(p.GetValue(c)));
 						}
 					}

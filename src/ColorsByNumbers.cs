@@ -464,8 +464,8 @@ public class ColorsByNumbers : MonoBehaviour
 			PlayerPrefs.SetInt (str, 1);
             if (AchieveManager.Instance != null)
             {
-                // This runs after the prize key is set, but the helper's counts were read at its
-                // Start, so the picture just finished is not in them.
+                // This runs after the prize key is set, and the helper counts the prize keys now,
+                // so the picture just finished is in them.
                 if (ColorsByNumbersHelper.Instance != null && ColorsByNumbersHelper.Instance.CheckPaintedLevelByIndex())
                 {
                     AchieveManager.Instance.AddLevel(AchieveManager.TypeAchive.PaintInAllCategories, 1);

@@ -118,7 +118,8 @@ public class ColorsByNumbersHelper : MonoBehaviour
 
 	/// <summary>
 	/// True when every category has at least as many finished pictures as the current level of
-	/// PaintInAllCategories; a level of -1 always gives false.
+	/// PaintInAllCategories; a level of -1 always gives false. The prize keys are counted now, so a
+	/// picture finished after Start is in the counts.
 	/// </summary>
 	public bool CheckPaintedLevelByIndex()
     {
@@ -129,7 +130,7 @@ public class ColorsByNumbersHelper : MonoBehaviour
 		}
 		for (int i = 0; i < categoryCnt; i++)
         {
-			if (paintedList[i].completeLevels < maxLevel)
+			if (CheckPaintedInCategory(i) < maxLevel)
             {
 				return false;
             }

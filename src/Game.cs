@@ -51,11 +51,17 @@ public class Game : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the menu that MenuButton stored before the loading screen led back here.
+	/// Readies the board in the saved shape and opens the menu that MenuButton stored before the
+	/// loading screen led back here; the stored menu is used once.
 	/// </summary>
 	void Start()
 	{
-		switch ((MenuState)PlayerPrefs.GetInt("MenuState", (int)MenuState.Main)) {
+		if (Segmenting.I) {
+			Segmenting.I.ChangePattern();
+		}
+		MenuState stored = (MenuState)PlayerPrefs.GetInt("MenuState", (int)MenuState.Main);
+		PlayerPrefs.DeleteKey("MenuState");
+		switch (stored) {
 		case MenuState.Make:
 			ShowMake();
 			break;
@@ -114,7 +120,11 @@ public class Game : MonoBehaviour
 		Show(mainPanel, false);
 		Show(makePanel, true);
 		menuState = MenuState.Make;
-		MakeGenerator.Instance.UpdateMakeItems();
+		// The presets are listed once: a second spawn would list them twice.
+		if (!MakeGenerator.Instance.generated) {
+			MakeGenerator.Instance.generated = true;
+			MakeGenerator.Instance.UpdateMakeItems();
+		}
 	}
 
 	public void ShowColorsByNumbers()

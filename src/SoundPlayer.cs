@@ -34,9 +34,10 @@ public class SoundPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts the loop under key unless it already plays; the volume is the loop's.
+	/// Starts the loop under key unless it already plays. Its only caller, SequinsController, fades
+	/// in over 0 seconds: the loop plays at full volume at once.
 	/// </summary>
-	public void PlayLoopSound(AudioClip clip, float volume, string key)
+	public void PlayLoopSound(AudioClip clip, float fadeTime, string key)
 	{
 		AudioSource source;
 		if (!loops.TryGetValue(key, out source)) {
@@ -46,7 +47,7 @@ public class SoundPlayer : MonoBehaviour
 		}
 		if (!source.isPlaying || source.clip != clip) {
 			source.clip = clip;
-			source.volume = volume;
+			source.volume = 1f;
 			source.Play();
 		}
 	}

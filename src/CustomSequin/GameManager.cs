@@ -53,12 +53,20 @@ namespace CustomSequin
             Cutter.OnCutPart += GenerateLoadBarValue;
 
 
-            // The first load starts at -1, so one draw call is absorbed before counting reaches 0.
-            // Later loads reset to 0.
-            PaintedCounter = -1;
+            // Every load starts counting from 0, so the first cell raises OnFirstPaint and the last
+            // one completes the picture.
+            PaintedCounter = 0;
             CellsToDraw = 0;
 
             _initializing = true;
+        }
+
+        // The events are static and outlive the scene, so a manager left behind would go on counting.
+        private void OnDestroy()
+        {
+            SpriteCell.OnDraw -= DrawnCellsCounter;
+            PictureImporter.OnLoadPart -= GenerateLoadBarValue;
+            Cutter.OnCutPart -= GenerateLoadBarValue;
         }
 
         // метод будет вывзываться при каждом новой отрисованной клетке
@@ -74,8 +82,7 @@ namespace CustomSequin
                 OnDrawCell(PaintedCounter, CellsToDraw);
             }
 
-            // Equality fires only once, as the counts meet. If CellsToDraw is still 0 at the first
-            // call from -1, completion fires at once.
+            // Equality fires only once, as the counts meet.
             if (PaintedCounter == CellsToDraw)
             {
                 if (OnPaintComplete != null)

@@ -9,7 +9,6 @@ namespace TalleTix
 	{
 		public static void SaveToBinnary(string path, bool[] values)
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			using (BinaryWriter writer = new BinaryWriter(File.Create(path))) {
 				writer.Write(values.Length);
 				foreach (bool value in values) {

@@ -370,6 +370,10 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); errors.Clear();
 			Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; quit = false; ActiveScene = ""; loading = 0;
 			Input.touches.Clear();
+			// A fresh program has no listeners on the scripts' static events yet.
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(n => n.Name == typeof(Host).Assembly.GetName().Name)))
+				foreach (FieldInfo f in a.GetTypes().Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 		}
 
 		/// <summary>Builds a scene now, as a scene file would hold it: Awake and OnEnable run when the builder is done.</summary>
@@ -388,13 +392,21 @@ namespace UnityEngine
 		public static GameObject Prefab(GameObject go) { go.asset = true; objects.Remove(go); foreach (Transform t in go.transform) Unlist(t); return go; }
 		static void Unlist(Transform t) { objects.Remove(t.gameObject); foreach (Transform c in t) Unlist(c); }
 
+		/// <summary>A path of names from a root; "Name[2]" picks the third of several with that name.</summary>
 		public static GameObject FindPath(string path)
 		{
-			string[] parts = path.Split(new[] { '/' }, 2);
-			GameObject root = Roots.FirstOrDefault(g => g.name == parts[0]);
-			if (root == null || parts.Length == 1) return root;
-			Transform t = root.transform.Find(parts[1]);
-			return t == null ? null : t.gameObject;
+			IEnumerable<Transform> level = Roots.Select(g => g.transform);
+			Transform t = null;
+			foreach (string part in path.Split('/'))
+			{
+				int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+				string name = open > 0 ? part.Substring(0, open) : part;
+				int index = open > 0 && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out int i) ? i : 0;
+				t = level.Where(c => c.name == name).ElementAtOrDefault(index);
+				if (t == null) return null;
+				level = t.children;
+			}
+			return t.gameObject;
 		}
 
 		public static void Frame()
