@@ -65,7 +65,7 @@ namespace LukeWaffel.AndroidGallery
 				Debug.Log("AndroidGallery: no picture chosen");
 				return;
 			}
-			picture = new Texture2D(2, 2);
+			picture = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(ImagePath) };
 			picture.LoadImage(File.ReadAllBytes(ImagePath));
 			Debug.Log("AndroidGallery: picked " + ImagePath + " (" + picture.width + "x" + picture.height + ")");
 			if (callback != null) callback();
@@ -74,7 +74,9 @@ namespace LukeWaffel.AndroidGallery
 		public Sprite GetSprite()
 		{
 			if (picture == null) return null;
-			return Sprite.Create(picture, new Rect(0, 0, picture.width, picture.height), new Vector2(0.5f, 0.5f));
+			Sprite sprite = Sprite.Create(picture, new Rect(0, 0, picture.width, picture.height), new Vector2(0.5f, 0.5f));
+			sprite.name = picture.name;
+			return sprite;
 		}
 	}
 }
