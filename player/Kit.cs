@@ -105,6 +105,36 @@ namespace SequinsPlayer
 			return sprite;
 		}
 
+		/// <summary>
+		/// AchieveManager with levels for every achievement; PaintInAllCategories' progress counts the
+		/// levels reached, so its targets are 1, 2, 3.
+		/// </summary>
+		public static AchieveManager Achievements(params int[] levels)
+		{
+			AchieveManager manager = Obj("AchieveManager").AddComponent<AchieveManager>();
+			foreach (AchieveManager.TypeAchive type in Enum.GetValues(typeof(AchieveManager.TypeAchive))) {
+				manager.achieves.Add(new AchieveManager.Achieve { type = type, levels = type == AchieveManager.TypeAchive.PaintInAllCategories ? new[] { 1, 2, 3 } : levels });
+			}
+			return manager;
+		}
+
+		/// <summary>The SequinsController on the board (a RectTransform at the origin) that turns the pattern's sequins.</summary>
+		public static SequinsController Board(GameObject board, GameObject pattern, Camera cam, float z, float z1, AudioClip loopSound)
+		{
+			SequinsController sequins = board.AddComponent<SequinsController>();
+			sequins.main = (RectTransform)board.transform;
+			sequins.cam = cam;
+			sequins.maxFingers = 2;
+			sequins.distance = 0.3f;
+			sequins.z = z;
+			sequins.z1 = z1;
+			sequins.loopSound = loopSound;
+			foreach (Transform sequin in pattern.transform) {
+				sequins.objs.Add(sequin.gameObject);
+			}
+			return sequins;
+		}
+
 		public const float SequinStep = 0.5f;
 
 		/// <summary>

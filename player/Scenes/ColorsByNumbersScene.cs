@@ -20,27 +20,14 @@ namespace SequinsPlayer
 			sounds.sequins2Sounds = new[] { Kit.Clip("sequin2") };
 			Kit.Add<Pet.Analytics>(Kit.Obj("Analytics"));
 			SceneController scenes = Kit.Add<SceneController>(Kit.Obj("SceneController"));
-			AchieveManager achieve = Kit.Add<AchieveManager>(Kit.Obj("AchieveManager"));
-			foreach (AchieveManager.TypeAchive type in System.Enum.GetValues(typeof(AchieveManager.TypeAchive))) {
-				achieve.achieves.Add(new AchieveManager.Achieve { type = type, levels = new[] { 1, 2, 3 } });
-			}
+			Kit.Achievements(1, 2, 3);
 			Kit.Add<Game>(Kit.Obj("Game")).UICam = uiCam.gameObject;
 
 			// The board: its sequins sample the picture, even rows with "Sequin", odd rows with "Sequin 1".
 			Material[] mats = { Kit.Mat("Side"), Kit.Mat("Sequin"), Kit.Mat("Side 1"), Kit.Mat("Sequin 1") };
 			Segmenting segmenting = Kit.Add<Segmenting>(Kit.Obj("Segmenting"));
 			segmenting.def = Kit.Pattern(segmenting.gameObject, 9, 14, mats, Kit.Mat("Shadow"));
-			GameObject board = new GameObject("Board", typeof(RectTransform));
-			SequinsController sequins = board.AddComponent<SequinsController>();
-			sequins.main = (RectTransform)board.transform;
-			sequins.cam = cam;
-			sequins.maxFingers = 2;
-			sequins.distance = 0.3f;
-			sequins.z = sequins.z1 = 0.5f;
-			sequins.loopSound = Kit.Clip("loop");
-			foreach (Transform sequin in segmenting.def.transform) {
-				sequins.objs.Add(sequin.gameObject);
-			}
+			Kit.Board(new GameObject("Board", typeof(RectTransform)), segmenting.def, cam, 0.5f, 0.5f, Kit.Clip("loop"));
 
 			// Made before ColorsByNumbers, so it has started when a picture finishes at its start.
 			Kit.Add<ColorsByNumbersHelper>(Kit.Obj("ColorsByNumbersHelper"));

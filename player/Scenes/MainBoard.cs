@@ -27,19 +27,9 @@ namespace SequinsPlayer
 				masks[i] = Resources.Load<Texture2D>("Masks/" + shapes[i]);
 			}
 			segmenting.masks = segmenting.masks2 = segmenting.shadows = masks;
-			SequinsController sequins = board.AddComponent<SequinsController>();
-			sequins.main = (RectTransform)board.transform;
-			sequins.cam = MainScene.MainCamera;
-			foreach (Transform t in segmenting.def.transform) {
-				sequins.objs.Add(t.gameObject);
-			}
-			sequins.maxFingers = 2;
 			// Sequins are 0.5 apart: the casts reach 0.45, 0.3 and 0.15 round the finger's path, and
 			// z, z1 tilt the nearest ones 45-70 degrees, where the flip sound plays.
-			sequins.distance = 0.3f;
-			sequins.z = 2.5f;
-			sequins.z1 = 0.25f;
-			sequins.loopSound = Kit.Clip("Rustle", 1);
+			SequinsController sequins = Kit.Board(board, segmenting.def, MainScene.MainCamera, 2.5f, 0.25f, Kit.Clip("Rustle", 1));
 			sequins.startSound = Kit.Clip("Start");
 
 			GameObject sounds = Kit.Obj("Sounds");

@@ -29,7 +29,7 @@ namespace SequinsPlayer
 			SceneController scenes = controller.AddComponent<SceneController>();
 			scenes.loadingScreen = Kit.Obj("LoadingScreen", Ui, false);
 			Kit.Label("Label", scenes.loadingScreen, "Loading");
-			Kit.Obj("AchieveManager").AddComponent<AchieveManager>();
+			Kit.Achievements(1, 5, 10);
 			MainBoard.Build();
 			MainSelect.Build();
 			MainRoulette.Build();

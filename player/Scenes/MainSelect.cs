@@ -17,11 +17,6 @@ namespace SequinsPlayer
 		public static void Build()
 		{
 			GameObject ui = MainScene.Ui, menu = MainScene.Menu;
-			AchieveManager achieves = GameObject.Find("AchieveManager").GetComponent<AchieveManager>();
-			foreach (AchieveManager.TypeAchive type in System.Enum.GetValues(typeof(AchieveManager.TypeAchive))) {
-				achieves.achieves.Add(new AchieveManager.Achieve { type = type, levels = type == AchieveManager.TypeAchive.PaintInAllCategories ? new[] { 1, 2, 3 } : new[] { 1, 5, 10 } });
-			}
-
 			RewardedVideoController rvc = Kit.Obj("RewardedVideoController").AddComponent<RewardedVideoController>();
 			Kit.Obj("ColorsByNumbersHelper").AddComponent<ColorsByNumbersHelper>().useRewardController = true;
 			GameObject panel = Kit.Obj("ColorsByNumbers", ui, false);
