@@ -19,7 +19,7 @@ namespace Tests
 
 		static TextMesh[] Numbers(string text = null)
 		{
-			return Find("PictureImporter/Numbers").GetComponentsInChildren<TextMesh>(true).Where(n => text == null || n.text == text).ToArray();
+			return Host.FindPath("PictureImporter/Numbers").GetComponentsInChildren<TextMesh>(true).Where(n => text == null || n.text == text).ToArray();
 		}
 
 		/// <summary>Taps the cells showing that number (the numbers sit on their cells), one frame each.</summary>
@@ -31,31 +31,26 @@ namespace Tests
 			}
 		}
 
-		static GameObject Find(string path)
-		{
-			return Host.FindPath(path);
-		}
-
 		[Fact]
 		public void ImportShowsLoadingAndMakesCellsNumbersAndPalette()
 		{
 			TestKit kit = Open(9);
 			kit.Run("frames 1");
-			Assert.True(Find("UI Root/Loading").activeSelf);
+			Assert.True(Host.FindPath("UI Root/Loading").activeSelf);
 			kit.Run("frames 10");
-			Assert.False(Find("UI Root/Loading").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Loading").activeSelf);
 			GameManager gm = GameManager.instance;
 			Assert.Equal(new[] { 60, 60, 60 }, gm.ColorsLeft);
 			Assert.Equal(180, gm.CellsToDraw);
 			Assert.True(gm.ProgressBarValue >= 0.99f);
-			Assert.Equal(3, Find("UI Root/Colors").transform.childCount);
-			Assert.Equal("2", Find("UI Root/Colors/Color2/Label").GetComponent<UILabel>().text);
-			Assert.Equal(new Color(220, 40, 40, 255) / 255f, Find("UI Root/Colors/Color1").GetComponent<PaletteSprite>().Color);
+			Assert.Equal(3, Host.FindPath("UI Root/Colors").transform.childCount);
+			Assert.Equal("2", Host.FindPath("UI Root/Colors/Color2/Label").GetComponent<UILabel>().text);
+			Assert.Equal(new Color(220, 40, 40, 255) / 255f, Host.FindPath("UI Root/Colors/Color1").GetComponent<PaletteSprite>().Color);
 			Assert.Equal(180, Numbers().Length);
 			Assert.Equal(60, Numbers("3").Length);
-			Assert.Equal(16, Find("PictureImporter/Picture").transform.childCount);
+			Assert.Equal(16, Host.FindPath("PictureImporter/Picture").transform.childCount);
 			// Sequin rows are a block narrower than the 16 blocks across.
-			Assert.Equal(15 * 64, Find("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.width);
+			Assert.Equal(15 * 64, Host.FindPath("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.width);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -83,16 +78,16 @@ namespace Tests
 			Assert.Equal(new[] { 13, 0 }, gm.ColorsLeft);
 			Assert.Empty(Numbers("2"));
 			Assert.Equal(18, PlayerPrefs.GetInt("ColorsByNumbersProcent101"));
-			Texture2D row = Find("PictureImporter/Picture/Row7").GetComponent<SpriteRenderer>().sprite.texture;
-			Assert.Equal(Find("UI Root/Colors/Color2").GetComponent<PaletteSprite>().Color, row.GetPixel(7 * 64 + 32, 64));
-			Assert.True(Find("UI Root/Colors/Color2/Done").activeSelf);
-			Assert.False(Find("UI Root/Colors/Color2/Label").activeSelf);
+			Texture2D row = Host.FindPath("PictureImporter/Picture/Row7").GetComponent<SpriteRenderer>().sprite.texture;
+			Assert.Equal(Host.FindPath("UI Root/Colors/Color2").GetComponent<PaletteSprite>().Color, row.GetPixel(7 * 64 + 32, 64));
+			Assert.True(Host.FindPath("UI Root/Colors/Color2/Done").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Colors/Color2/Label").activeSelf);
 			// The finished colour is still the current one: a tap paints nothing.
 			Tap(kit, "1", 1);
 			Assert.Equal(3, gm.PaintedCounter);
 			kit.Run("click UI Root/Colors/Color1", "click UI Root/Colors/Color2");
-			Assert.True(Find("UI Root/Colors/Color1/Current").activeSelf);
-			Assert.False(Find("UI Root/Colors/Color2/Current").activeSelf);
+			Assert.True(Host.FindPath("UI Root/Colors/Color1/Current").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Colors/Color2/Current").activeSelf);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -106,17 +101,17 @@ namespace Tests
 			Tap(kit, "1", 1);
 			kit.Run("frames 250");
 			Assert.True(PlayerPrefs.HasKey("BigPictureSave9_Item1"));
-			Color[] painted = Find("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.GetPixels();
+			Color[] painted = Host.FindPath("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.GetPixels();
 			kit = Open(9, kit.Data);
 			kit.Run("frames 10");
 			Assert.Equal(1, GameManager.instance.PaintedCounter);
 			Assert.Equal(new[] { 59, 60, 60 }, GameManager.instance.ColorsLeft);
 			Assert.Equal(179, Numbers().Length);
-			Assert.Equal(painted, Find("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.GetPixels());
+			Assert.Equal(painted, Host.FindPath("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.GetPixels());
 			// An empty save loads nothing.
 			GameManager.instance.LoadSave("");
 			kit.Run("frames 1");
-			Assert.False(Find("UI Root/Loading").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Loading").activeSelf);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -126,17 +121,17 @@ namespace Tests
 			TestKit kit = Open(10);
 			kit.Run("frames 10", "click UI Root/Colors/Color1");
 			Tap(kit, "1");
-			Assert.True(Find("UI Root/Colors").activeSelf);
+			Assert.True(Host.FindPath("UI Root/Colors").activeSelf);
 			kit.Run("click UI Root/Colors/Color2");
 			Tap(kit, "2");
-			Assert.False(Find("UI Root/Colors").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Colors").activeSelf);
 			Assert.Equal(1, PlayerPrefs.GetInt("AchieveStartPaint"));
 			Assert.Equal(100, PlayerPrefs.GetInt("ColorsByNumbersProcent101"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ColorsByNumbersPrize101"));
 			kit.Run("frames 250");
 			kit = Open(10, kit.Data);
 			kit.Run("frames 10");
-			Assert.False(Find("UI Root/Colors").activeSelf);
+			Assert.False(Host.FindPath("UI Root/Colors").activeSelf);
 			Assert.Empty(Numbers());
 			Assert.Equal(16, GameManager.instance.PaintedCounter);
 			Assert.Equal(1, PlayerPrefs.GetInt("AchieveCategoryBigVIP"));
@@ -155,7 +150,7 @@ namespace Tests
 				kit.Run("move 0 " + (300 - 50 * i) + " 640", "move 1 " + (420 + 50 * i) + " 640", "frames 1");
 			}
 			Assert.Equal(4.24f, Camera.main.orthographicSize, 3);
-			Assert.True(Find("PictureImporter/Numbers").activeSelf);
+			Assert.True(Host.FindPath("PictureImporter/Numbers").activeSelf);
 			// Zoomed in, a pan goes at half speed; one off the picture is undone, one from a colour button does nothing.
 			kit.Run("up 0", "up 1", "frames 1", "down 0 360 640", "move 0 260 640", "frames 1", "move 0 260 2000", "frames 1", "up 0", "frames 1");
 			kit.Run("down 0 90 70", "move 0 60 70", "frames 1", "up 0", "frames 1");
@@ -164,8 +159,8 @@ namespace Tests
 			GameManager.instance.LoadImage(256);
 			kit.Run("down 0 360 640", "move 0 260 640", "frames 1", "up 0", "frames 10");
 			Assert.Equal(0.5f, cam.position.x);
-			Assert.Equal(16, Find("PictureImporter/Picture").transform.childCount);
-			Assert.Equal(3, Find("UI Root/Colors").transform.childCount);
+			Assert.Equal(16, Host.FindPath("PictureImporter/Picture").transform.childCount);
+			Assert.Equal(3, Host.FindPath("UI Root/Colors").transform.childCount);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -181,13 +176,13 @@ namespace Tests
 			Assert.Equal(720, shot.width);
 			File.Delete(file);
 			Assert.Empty(Directory.GetFiles(kit.Data, "*.png"));
-			Assert.NotNull(Find("Toast(Clone)"));
+			Assert.NotNull(Host.FindPath("Toast(Clone)"));
 			kit.Run("click UI Root/PhotoButton", "frames 1");
-			Assert.False(Find("UI Root/PhotoButton").GetComponent<BoxCollider>().enabled);
+			Assert.False(Host.FindPath("UI Root/PhotoButton").GetComponent<BoxCollider>().enabled);
 			kit.Run("frames 6");
-			Assert.True(Find("UI Root/PhotoButton").GetComponent<BoxCollider>().enabled);
+			Assert.True(Host.FindPath("UI Root/PhotoButton").GetComponent<BoxCollider>().enabled);
 			kit.Run("frames 100");
-			Assert.Null(Find("Toast(Clone)"));
+			Assert.Null(Host.FindPath("Toast(Clone)"));
 			Assert.Empty(Host.Errors);
 		}
 	}

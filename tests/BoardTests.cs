@@ -10,7 +10,6 @@ namespace Tests
 	{
 		static Sequin At(string rc) { return TestKit.Find<Sequin>("Board/Pattern/Sequin " + rc); }
 		static Material Side(string rc, int side) { return At(rc).sides[side].GetComponent<MeshRenderer>().sharedMaterial; }
-		static bool Active(string path) { return Host.FindPath(path).activeSelf; }
 
 		static string Drag(TestKit kit, int x, params int[] ys)
 		{
@@ -66,7 +65,7 @@ namespace Tests
 			Assert.Equal("star1", Side("3_3", 1).mainTexture.name);
 			Assert.Equal("star2", Side("4_3", 0).mainTexture.name);
 			Assert.Equal(Color.grey, Side("4_3", 1).color);
-			Assert.True(Active("UI Root/GamePanel") && !Active("UI Root/Menu"));
+			Assert.True(TestKit.Active("UI Root/GamePanel") && !TestKit.Active("UI Root/Menu"));
 			Assert.Equal(TimeCounterType.AllModes, TimeCounter.Instance.type);
 
 			kit.Run("click UI Root/GamePanel/MenuButton", "frames 2", "click UI Root/Menu/Make", "click UI Root/MakePanel/New");
@@ -123,13 +122,13 @@ namespace Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("PresetCounter"));
 			items = MakeGenerator.Instance.makeGrid.GetComponentsInChildren<Item>();
 			Assert.Equal(new[] { 1, 2 }, items.Select(i => i.makedNum));
-			Assert.False(Active("UI Root/CellDialog"));
+			Assert.False(TestKit.Active("UI Root/CellDialog"));
 
 			kit.Run("click UI Root/MakePanel/Presets/Preset(Clone)");
 			Assert.Equal("1", Side("0_0", 0).mainTexture.name);
 			Assert.Equal(Game.I.colors[3], Side("0_0", 0).color);
 			Assert.Equal(Game.I.colors[4], Side("0_0", 1).color);
-			Assert.True(Active("UI Root/GamePanel"));
+			Assert.True(TestKit.Active("UI Root/GamePanel"));
 			Assert.Empty(Host.Errors);
 		}
 
@@ -146,18 +145,18 @@ namespace Tests
 				int stored = PlayerPrefs.GetInt("MenuState", -1);
 				Assert.Equal(state == Game.MenuState.Make || state >= Game.MenuState.Symmetry ? (int)state : -1, stored);
 				Assert.Equal(state == Game.MenuState.Main ? Game.MenuState.Quiz : state <= Game.MenuState.Painter && state != Game.MenuState.Make ? Game.MenuState.Main : state, Game.I.menuState);
-				Assert.True(Active("UI Root/LoadingScreen"));
+				Assert.True(TestKit.Active("UI Root/LoadingScreen"));
 				kit.Run("frames 2");
 				Assert.False(PlayerPrefs.HasKey("MenuState"));
-				Assert.Equal(state == Game.MenuState.Make, Active("UI Root/MakePanel"));
-				Assert.Equal(state == Game.MenuState.ColorsByNumbers, Active("UI Root/ColorsByNumbers"));
+				Assert.Equal(state == Game.MenuState.Make, TestKit.Active("UI Root/MakePanel"));
+				Assert.Equal(state == Game.MenuState.ColorsByNumbers, TestKit.Active("UI Root/ColorsByNumbers"));
 			}
 
 			Game.I.ShowMain(true);
 			kit.Run("click UI Root/Menu/Bonus");
-			Assert.True(Active("UI Root/BonusPanel") && Active("UI Root/DailyRewards") && !Active("UI Root/Menu"));
+			Assert.True(TestKit.Active("UI Root/BonusPanel") && TestKit.Active("UI Root/DailyRewards") && !TestKit.Active("UI Root/Menu"));
 			kit.Run("click UI Root/BonusPanel/Close");
-			Assert.True(!Active("UI Root/BonusPanel") && Active("UI Root/Menu"));
+			Assert.True(!TestKit.Active("UI Root/BonusPanel") && TestKit.Active("UI Root/Menu"));
 
 			kit.Run("frames 2");
 			Drag(kit, 360, 400, 480, 560, 640, 720);

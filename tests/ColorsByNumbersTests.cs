@@ -33,8 +33,8 @@ namespace Tests
 
 		static void Tap(TestKit kit, int r, int c) => kit.Run("down 0" + At(r, c), "up 0");
 
-		// An NGUI click on the n-th picker (all are named Picker(Clone), so no path tells them apart).
-		static void Pick(int n) => ColorsByNumbers.Instance.pickers[n - 1].SendMessage("OnClick");
+		// A click on the n-th picker (all are named Picker(Clone)).
+		static void Pick(TestKit kit, int n) => kit.Run("click UI Root/Palette/Picker(Clone)[" + (n - 1) + "]");
 
 		static Color Shown(Sequin s) => s.transform.GetChild(1).GetComponent<MeshRenderer>().material.color;
 
@@ -66,13 +66,13 @@ namespace Tests
 			Tap(kit, 1, 4);
 			Assert.True(Seq(1, 4).success);
 			Assert.False(Seq(1, 4).number.activeSelf);
-			Pick(2);
+			Pick(kit, 2);
 			Tap(kit, 1, 4);
 			Assert.Equal(paint.colors[0], Shown(Seq(1, 4)));
 			Tap(kit, 7, 3);
 			Assert.Equal(paint.colors[1], Shown(Seq(7, 3)));
 			Assert.False(paint.pickers[0].transform.GetChild(1).gameObject.activeSelf);
-			Pick(1);
+			Pick(kit, 1);
 			foreach ((int r, int c) in Stem) Tap(kit, r, c);
 			Transform picker = paint.pickers[0].transform;
 			Assert.Equal(paint.wrong, picker.GetComponent<UI2DSprite>().color);
@@ -170,7 +170,7 @@ namespace Tests
 			Tap(kit, 7, 3);
 			kit.Run("click UI Root/Hints/Hint");
 			Assert.True(ColorsByNumbersHints.Instance.active);
-			Pick(2);
+			Pick(kit, 2);
 			ColorsByNumbers paint = ColorsByNumbers.Instance;
 			Assert.Equal(paint.hintColor, Shown(Seq(7, 4)));
 			Assert.Equal(paint.hintColor, Shown(Seq(7, 3)));

@@ -19,7 +19,6 @@ namespace Tests
 			return kit;
 		}
 
-		static bool Active(string path) { return Host.FindPath(path).activeSelf; }
 
 		[Fact]
 		public void TabsShowTheirCategoryInThePool()
@@ -32,16 +31,16 @@ namespace Tests
 			Assert.All(MiddleMenu.Instance.buttons, b => Assert.Equal(b.name == "Tab2" ? Color.white : Color.grey, b.color));
 			Assert.Equal(12, generator.levelItems.Count(i => i.lockItem.gameObject.activeSelf));
 			Assert.Equal("0/10", TestKit.Find<UILabel>(Grid + "LockItemVideo11/CategoryContainer/CounterLabel").text);
-			Assert.False(Active(Grid + "LockItemVideo10/CategoryContainer") || Active(Grid + "LockItemVideo0/BigPictureButton"));
+			Assert.False(TestKit.Active(Grid + "LockItemVideo10/CategoryContainer") || TestKit.Active(Grid + "LockItemVideo0/BigPictureButton"));
 			kit.Run("click " + Panel + "MiddleMenu/Tab9");
-			Assert.True(Active(Grid + "LockItemVideo1/BigPictureButton"));
+			Assert.True(TestKit.Active(Grid + "LockItemVideo1/BigPictureButton"));
 			kit.Run("click " + Panel + "MiddleMenu/Tab2");
 
 			// Ten finished pictures of category 2 open its collection item; the saved tab shows again.
 			for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("ColorsByNumbersPrize2" + i, 1);
 			Open(kit.Data);
 			Assert.Equal(12, SelectGenerator.Instance.levelItems.Count);
-			Assert.False(Active(Grid + "LockItemVideo11/CategoryContainer"));
+			Assert.False(TestKit.Active(Grid + "LockItemVideo11/CategoryContainer"));
 			Assert.Empty(Host.Errors);
 		}
 
@@ -51,7 +50,7 @@ namespace Tests
 			TestKit kit = Open(null, "ColorsByNumbersPrize11=1", "ColorsByNumbersProcent12=30", "ColorsByNumbersPrize111=1", "ColorsByNumbersProcent_11_1=55");
 			Assert.Equal("Picture1_1", TestKit.Find<UI2DSprite>(Grid + "LockItemVideo0/Icon").sprite2D.name);
 			Assert.Equal("30%", TestKit.Find<UILabel>(Grid + "LockItemVideo1/Procent").text);
-			Assert.True(Active(Grid + "LockItemVideo1/Procent") && !Active(Grid + "LockItemVideo2/Procent"));
+			Assert.True(TestKit.Active(Grid + "LockItemVideo1/Procent") && !TestKit.Active(Grid + "LockItemVideo2/Procent"));
 			// Category 11 reads "_11_1": the "111" key (category 1, picture 11) is not its prize.
 			kit.Run("click " + Panel + "MiddleMenu/Tab11");
 			Assert.Equal("Picture1_2", TestKit.Find<UI2DSprite>(Grid + "LockItemVideo0/Icon").sprite2D.name);
@@ -67,7 +66,7 @@ namespace Tests
 			Assert.Equal((2, 9), (PlayerPrefs.GetInt("BigPictureIndex"), PlayerPrefs.GetInt("BigPictureCategory")));
 			kit.Run("click " + Panel + "MiddleMenu/Tab3", "click " + Grid + "LockItemVideo1");
 			Assert.Equal((2, 3), (PlayerPrefs.GetInt("ColorsByNumbersIndex"), PlayerPrefs.GetInt("ColorsByNumbersCategory")));
-			Assert.True(Active("UI Root/LoadingScreen"));
+			Assert.True(TestKit.Active("UI Root/LoadingScreen"));
 			Assert.Empty(Host.Errors);
 			kit.Run("frames 1");
 			Assert.Equal("ColorsByNumbers", Host.ActiveScene);
@@ -75,7 +74,7 @@ namespace Tests
 			// After a minute the rate-us dialog comes first; closed, the next pick loads.
 			kit = Open();
 			kit.Run("frames 3000", "click " + Grid + "LockItemVideo2", "frames 1");
-			Assert.True(Active("UI Root/RateUs/Dialog"));
+			Assert.True(TestKit.Active("UI Root/RateUs/Dialog"));
 			kit.Run("click UI Root/RateUs/Dialog/Close", "click " + Grid + "LockItemVideo2", "frames 1");
 			Assert.Equal("ColorsByNumbers", Host.ActiveScene);
 		}
@@ -115,7 +114,7 @@ namespace Tests
 		{
 			TestKit kit = Open();
 			Assert.Contains("takes no clicks", kit.Run("click " + Panel + "MiddleMenu/Tab6", "click " + Grid + "LockItemPrice2"));
-			Assert.True(Active(Grid + "LockItemPrice2/Lock"));
+			Assert.True(TestKit.Active(Grid + "LockItemPrice2/Lock"));
 			kit.Run("click " + Panel + "MiddleMenu/Tab1");
 			kit = Open(kit.Data);
 			Assert.Contains("takes no clicks", kit.Run("click " + Grid + "LockItemVideo0"));

@@ -33,6 +33,11 @@ namespace Tests
 			return Output.ToString().Substring(start);
 		}
 
+		public static bool Active(string path)
+		{
+			return Host.FindPath(path).activeSelf;
+		}
+
 		public static T Find<T>(string path) where T : Component
 		{
 			return Host.FindPath(path).GetComponent<T>();
