@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public class RectTransform : Transform { public Vector2 sizeDelta; }
+	public class RectTransform : Transform { }
 
 	public static class Screen
 	{
@@ -108,22 +108,16 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000;
-		public float depth;
 		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
 		public static Camera main { get { return Host.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		Vector3 Offset(Vector3 screen)
 		{
@@ -195,12 +189,10 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
-	public enum SpriteDrawMode { Simple, Sliced, Tiled }
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public SpriteDrawMode drawMode;
 		Vector2? sizeValue;
 		public Vector2 size
 		{
@@ -235,7 +227,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1;
-		public float pitch = 1;
 		bool muteValue, playing;
 		float startTime;
 		public bool mute { get { return muteValue; } set { muteValue = value; Debug.Log("Audio " + name + ": mute " + value); } }
