@@ -122,7 +122,7 @@ namespace SequinsPlayer
 			PointerEventData data = new PointerEventData(null) { pointerId = id, position = position, pressPosition = position };
 			pointers[id] = data;
 			SetTouch(id, position, Vector2.zero, TouchPhase.Began);
-			foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>()) h.OnPointerDown(data);
+			foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>()) Host.Safe(() => h.OnPointerDown(data));
 		}
 
 		void Move(int id, Vector2 position)
@@ -131,14 +131,14 @@ namespace SequinsPlayer
 			data.delta = position - data.position;
 			data.position = position;
 			SetTouch(id, position, data.delta, TouchPhase.Moved);
-			foreach (IDragHandler h in Handlers<IDragHandler>()) h.OnDrag(data);
+			foreach (IDragHandler h in Handlers<IDragHandler>()) Host.Safe(() => h.OnDrag(data));
 		}
 
 		void Up(int id)
 		{
 			PointerEventData data = Pointer(id);
 			SetTouch(id, data.position, Vector2.zero, TouchPhase.Ended);
-			foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>()) h.OnPointerUp(data);
+			foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>()) Host.Safe(() => h.OnPointerUp(data));
 			pointers.Remove(id);
 		}
 

@@ -52,14 +52,14 @@ public class Game : MonoBehaviour
 
 	/// <summary>
 	/// Readies the board in the saved shape and opens the menu that MenuButton stored before the
-	/// loading screen led back here; the stored menu is used once.
+	/// loading screen led back here, else the scene's own menu state; the stored menu is used once.
 	/// </summary>
 	void Start()
 	{
 		if (Segmenting.I) {
 			Segmenting.I.ChangePattern();
 		}
-		MenuState stored = (MenuState)PlayerPrefs.GetInt("MenuState", (int)MenuState.Main);
+		MenuState stored = (MenuState)PlayerPrefs.GetInt("MenuState", (int)menuState);
 		PlayerPrefs.DeleteKey("MenuState");
 		switch (stored) {
 		case MenuState.Make:

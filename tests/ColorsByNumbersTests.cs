@@ -38,6 +38,9 @@ namespace Tests
 
 		static Color Shown(Sequin s) => s.transform.GetChild(1).GetComponent<MeshRenderer>().material.color;
 
+		// Two fingers 120 pixels apart move to 320 in one frame: the zoom goes from 4.5 to 2.5.
+		static void Pinch(TestKit kit) => kit.Run("down 0 300 640", "down 1 420 640", "move 0 200 640", "move 1 520 640", "frames 1", "up 0", "up 1", "frames 1");
+
 		[Fact]
 		public void PaletteHoldsThePictureColoursAndSequinsShowTheirNumbers()
 		{
@@ -93,7 +96,8 @@ namespace Tests
 			Assert.True(Enumerable.Range(1, 6).All(r => Seq(r, 4).success));
 			Assert.False(Seq(7, 4).success);
 			Camera cam = Camera.main;
-			cam.orthographicSize = 2.5f; // as a pinch zoom leaves it
+			Pinch(kit);
+			Assert.Equal((2.5f, 2.5f), (cam.orthographicSize, ColorsByNumbers.Instance.secCam.orthographicSize));
 			kit.Run("down 0 400 600", "move 0 300 600", "frames 1", "move 0 200 600", "frames 1");
 			Assert.InRange(cam.transform.position.x, .3f, 1.2f);
 			kit.Run("move 0 -2000 -3000", "frames 1", "up 0");
@@ -126,7 +130,7 @@ namespace Tests
 			Serialization.SaveToBinnary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_1_1"), saved);
 			for (int c = 2; c <= 7; c++) PlayerPrefs.SetInt("ColorsByNumbersPrize" + c + "1", 1);
 			kit = Open(1, kit.Data);
-			Camera.main.orthographicSize = 2.5f;
+			Pinch(kit);
 			string printed = kit.Run("down 0" + At(1, 4), "up 0", "frames 25", "prefs");
 			Assert.Contains("ColorsByNumbersPrize11 = 1", printed);
 			Assert.Contains("Achievement PaintInAllCategories reached level 1", printed);
@@ -142,8 +146,27 @@ namespace Tests
 			Assert.True(SequinsController.I.canRotate && TestKit.Find<Transform>("UI Root/SelectPanel").gameObject.activeSelf);
 			kit.Run("click UI Root/Select", "frames 1");
 			Assert.Empty(Host.Errors);
-			kit.Run("click UI Root/Select", "click UI Root/SelectPanel/Menu", "frames 1");
+			kit.Run("click UI Root/Select", "click UI Root/SelectPanel/Menu", "frames 3");
 			Assert.Equal("Main", Host.ActiveScene);
+			Assert.True(TestKit.Active("UI Root/ColorsByNumbers"));
+			Assert.False(PlayerPrefs.HasKey("MenuState"));
+		}
+
+		[Fact]
+		public void AnExceptionInATapIsLoggedAndPlayGoesOn()
+		{
+			TestKit kit = Open(9);
+			bool[] saved = Enumerable.Repeat(true, ColorsByNumbers.Instance.currentSequins.Count).ToArray();
+			saved[0] = false;
+			Serialization.SaveToBinnary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_9_1"), saved);
+			kit = Open(9, kit.Data);
+			Sequin last = ColorsByNumbers.Instance.currentSequins.Single(s => !s.success);
+			Pick(kit, int.Parse(last.number.GetComponent<TextMesh>().text));
+			Vector3 p = Camera.main.WorldToScreenPoint(last.transform.position);
+			kit.Run("down 0 " + (int)p.x + " " + (int)p.y, "up 0");
+			// Category 9 has no achievement: Ready throws, as the engine would log it.
+			Assert.Contains(Host.Errors, e => e.StartsWith("KeyNotFoundException"));
+			Assert.True(last.success && kit.Player.Execute("frames 1"));
 		}
 
 		[Fact]

@@ -62,8 +62,11 @@ namespace Tests
 		public void PickingAPictureLoadsItOrAsksForARating()
 		{
 			TestKit kit = Open();
-			kit.Run("click " + Panel + "MiddleMenu/Tab9", "click " + Grid + "LockItemVideo1/BigPictureButton");
+			kit.Run("click " + Panel + "MiddleMenu/Tab9", "click " + Grid + "LockItemVideo1/BigPictureButton", "frames 3");
 			Assert.Equal((2, 9), (PlayerPrefs.GetInt("BigPictureIndex"), PlayerPrefs.GetInt("BigPictureCategory")));
+			Assert.Equal("BigPicture", Host.ActiveScene);
+			Assert.Equal("Category9_Item2", CustomSequin.GameManager.instance.SourceImage.name);
+			kit = Open();
 			kit.Run("click " + Panel + "MiddleMenu/Tab3", "click " + Grid + "LockItemVideo1");
 			Assert.Equal((2, 3), (PlayerPrefs.GetInt("ColorsByNumbersIndex"), PlayerPrefs.GetInt("ColorsByNumbersCategory")));
 			Assert.True(TestKit.Active("UI Root/LoadingScreen"));

@@ -13,15 +13,22 @@ namespace SequinsPlayer
 			Camera cam = Kit.Cam("Main Camera", new Vector3(0, 0, -10), 4.5f, "MainCamera");
 			Camera second = Kit.Cam("Second Camera", cam.transform.position, 4.5f);
 			second.transform.SetParent(cam.transform, true);
+			// The pinch zoom; its pan is left to ColorsByNumbers, which pans and clamps the zoomed view.
+			OldSequinCameraController zoom = Kit.Add<OldSequinCameraController>(cam.gameObject);
+			zoom.mainCamera = cam;
+			zoom.secondCamera = second;
+			zoom.OrthoZoomSpeed = 0.5f;
 			GameObject ui = Kit.UiRoot(out Camera uiCam);
 			Kit.Add<SoundPlayer>(Kit.Obj("SoundPlayer"));
 			SequinsSoundController sounds = Kit.Add<SequinsSoundController>(Kit.Obj("SequinsSounds"));
 			sounds.sequinsSounds = new[] { Kit.Clip("sequin") };
 			sounds.sequins2Sounds = new[] { Kit.Clip("sequin2") };
 			Kit.Add<Pet.Analytics>(Kit.Obj("Analytics"));
-			SceneController scenes = Kit.Add<SceneController>(Kit.Obj("SceneController"));
+			Kit.Add<SceneController>(Kit.Obj("SceneController"));
 			Kit.Achievements(1, 2, 3);
-			Kit.Add<Game>(Kit.Obj("Game")).UICam = uiCam.gameObject;
+			Game game = Kit.Add<Game>(Kit.Obj("Game"));
+			game.UICam = uiCam.gameObject;
+			game.menuState = Game.MenuState.ColorsByNumbers;
 
 			// The board: its sequins sample the picture, even rows with "Sequin", odd rows with "Sequin 1".
 			Material[] mats = { Kit.Mat("Side"), Kit.Mat("Sequin"), Kit.Mat("Side 1"), Kit.Mat("Sequin 1") };
@@ -76,7 +83,8 @@ namespace SequinsPlayer
 			paint.playBtn.SetActive(false);
 			paint.selectBtn.SetActive(false);
 			GameObject select = Kit.Obj("SelectPanel", ui, false);
-			Kit.Button("Menu", select, 0, 0, scenes.ShowLoadingScreen);
+			UIButton menu = Kit.Button("Menu", select, 0, 0);
+			menu.onClick.Add(new EventDelegate(Kit.Add<MenuButton>(menu.gameObject).UpdateMenu));
 			paint.selectObjs = new[] { select };
 		}
 	}

@@ -99,7 +99,8 @@ namespace SequinsPlayer
 
 		/// <summary>
 		/// Frame (child 0, SelectGeneratorCBN's sprite) and Icon (child 1, Item's), the percent label, the
-		/// lock UI, the big-picture button and the collection counter; a click runs Item.SaveIndex.
+		/// lock UI, the big-picture button with the BigPicture scene's loader, and the collection counter;
+		/// a click runs Item.SaveIndex.
 		/// </summary>
 		static GameObject LockItem()
 		{
@@ -117,6 +118,10 @@ namespace SequinsPlayer
 			lockItem.localLockUI = Kit.Obj("Lock", go, false);
 			GameObject big = Kit.Button("BigPictureButton", go, 30, -30).gameObject;
 			big.AddComponent<BigPictureItem>();
+			// A click stores the picture, then switches on the loader, which loads BigPicture as it starts.
+			GameObject loader = Kit.Obj("BigPictureLoader", big, false);
+			loader.AddComponent<LoadLevelOnStartAsync>().levelName = "BigPicture";
+			big.AddComponent<UIButtonActivate>().target = loader;
 			big.SetActive(false);
 			Kit.Label("CounterLabel", Kit.Obj("CategoryContainer", go, false), "");
 			return Host.Prefab(go);

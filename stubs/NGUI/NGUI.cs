@@ -120,6 +120,18 @@ public class UIButton : MonoBehaviour
 	}
 }
 
+/// <summary>Sets the target active (or inactive) when clicked: a scene's way to switch an object on from a button.</summary>
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick()
+	{
+		if (target != null) target.SetActive(state);
+	}
+}
+
 /// <summary>A call kept as a target component and a method name, so an Instantiate'd copy calls the clone's component.</summary>
 [Serializable]
 public class EventDelegate

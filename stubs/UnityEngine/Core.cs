@@ -527,7 +527,8 @@ namespace UnityEngine
 			Safe(() => m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null));
 			return true;
 		}
-		static bool Safe(Action a)
+		/// <summary>Runs a script call; an exception is logged and play goes on.</summary>
+		public static bool Safe(Action a)
 		{
 			try { a(); return true; }
 			catch (Exception e)
