@@ -120,15 +120,14 @@ public class UIButton : MonoBehaviour
 	}
 }
 
-/// <summary>Sets the target active (or inactive) when clicked: a scene's way to switch an object on from a button.</summary>
+/// <summary>Switches the target on when clicked: a scene's way to activate an object from a button.</summary>
 public class UIButtonActivate : MonoBehaviour
 {
 	public GameObject target;
-	public bool state = true;
 
 	void OnClick()
 	{
-		if (target != null) target.SetActive(state);
+		if (target != null) target.SetActive(true);
 	}
 }
 
