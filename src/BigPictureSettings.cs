@@ -159,15 +159,15 @@ public class BigPictureSettings : MonoBehaviour {
 		
 			PlayerPrefs.SetInt(prizeKey,1);
 
-			if(AchieveManager.Instance != null)
+			// Only categories 9 and 10 have an achievement; another category is logged as a big one.
+			if(AchieveManager.Instance != null && achievementsTypes.ContainsKey(category))
 			{
-			// Only categories 9 and 10 are mapped; any other category throws KeyNotFoundException.
 			AchieveManager.Instance.AddLevel(achievementsTypes[category], 1);
 			}
 
 			if(Pet.Analytics.Instance)
 			{
-						Pet.Analytics.Instance.AddLog(new AnalitycsEvent("ColorsByNumbers_" + AchieveManager.TypeAchive.CategoryBig + "_CompleteLevel" + index));
+						Pet.Analytics.Instance.AddLog(new AnalitycsEvent("ColorsByNumbers_" + (achievementsTypes.ContainsKey(category) ? achievementsTypes[category] : AchieveManager.TypeAchive.CategoryBig) + "_CompleteLevel" + index));
 			} 
 		}
 	}

@@ -285,6 +285,9 @@ public class ColorsByNumbers : MonoBehaviour
 						Sequin sequin = hit.transform.GetComponent<Sequin>();
 						Color clr = hit.transform.GetChild (1).GetComponent<MeshRenderer> ().material.color;
 						if (currentColor == sequin.color && clr != currentColor * multiplier) {
+							if (counterSuccess == 0 && AchieveManager.Instance != null) {
+								AchieveManager.Instance.AddLevel(AchieveManager.TypeAchive.StartPaint, 1);
+							}
 							hit.transform.GetChild (1).GetComponent<MeshRenderer> ().material.color = currentColor * multiplier;
 							sequin.currentColor = currentColor * multiplier;
 							sequin.number.SetActive(false);
@@ -415,8 +418,8 @@ public class ColorsByNumbers : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Maps category numbers to their achievement; a category missing here throws
-	/// KeyNotFoundException in Ready. Add throws if called twice on the same instance.
+	/// Maps category numbers to their achievement; Ready grants none and logs nothing for a category
+	/// missing here. Add throws if called twice on the same instance.
 	/// </summary>
 	private void GenerateAchievementsTypesList() {
 		achievementsTypes.Add(1, AchieveManager.TypeAchive.CategoryAnimals);
@@ -470,9 +473,12 @@ public class ColorsByNumbers : MonoBehaviour
                 {
                     AchieveManager.Instance.AddLevel(AchieveManager.TypeAchive.PaintInAllCategories, 1);
                 }
-                AchieveManager.Instance.AddLevel(achievementsTypes[category], 1);
+                if (achievementsTypes.ContainsKey(category))
+                {
+                    AchieveManager.Instance.AddLevel(achievementsTypes[category], 1);
+                }
 			}
-			if (Pet.Analytics.Instance)
+			if (Pet.Analytics.Instance && achievementsTypes.ContainsKey(category))
 			{
 				Pet.Analytics.Instance.AddLog(new Pet.AnalitycsEvent("ColorsByNumbers_" + achievementsTypes[category] + "_CompleteLevel" + index));
 			}

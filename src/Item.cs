@@ -172,9 +172,9 @@ public class Item : MonoBehaviour
 				} else {
 					tmp = Resources.Load("default")as Texture2D;
 				}
-            // Colour index 7 means plain white in the preview; any other index reads from colors2,
-            // not from colors.
-            Color tmpColor = indexTmpColor == 7 ? Color.white : Game.I.colors2[Convert.ToInt32(indexTmpColor)];
+            // Colour index 7 means plain white in the preview and -1 grey; any other index reads from
+            // colors2, not from colors.
+            Color tmpColor = indexTmpColor == 7 ? Color.white : indexTmpColor == -1 ? Game.I.grey : Game.I.colors2[Convert.ToInt32(indexTmpColor)];
             if (i == 0) {
 				side1.mainTexture = tmp;
 				side1.color = tmpColor;

@@ -14,6 +14,10 @@ public class MiddleMenu : MonoBehaviour {
 		MiddleMenuButton.onPress += TurnOff;
 	}
 
+	void OnDestroy () {
+		MiddleMenuButton.onPress -= TurnOff;
+	}
+
 	/// <summary>
 	/// Greys every button; the caller then whitens the one that is selected.
 	/// </summary>

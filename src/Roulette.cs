@@ -137,7 +137,8 @@ public class Roulette : MonoBehaviour
             isToGive = false;
             GivePrize();
             GetComponent<TweenRotation>().enabled = false;
-            theButton.enabled = true;
+            transform.localEulerAngles = tr.to;
+            theButton.enabled = coins > 0;
             SoundPlayer.Instance.StopOneShotSound(rollSound.name);
             if (OnRouletteStopped != null)
             {

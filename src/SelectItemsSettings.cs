@@ -11,6 +11,7 @@ public class SelectItemsSettings : MonoBehaviour {
 
 }
 
+[System.Serializable]
 public abstract class ItemSettings
 {
     public string itemName;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using CustomSequin;
@@ -51,6 +52,9 @@ namespace Tests
 			Assert.Equal(16, Host.FindPath("PictureImporter/Picture").transform.childCount);
 			// Sequin rows are a block narrower than the 16 blocks across.
 			Assert.Equal(15 * 64, Host.FindPath("PictureImporter/Picture/Row0").GetComponent<SpriteRenderer>().sprite.texture.width);
+			// The scene built again: only its own palette controller hears the palette.
+			kit.Run("load BigPicture", "frames 10");
+			Assert.Equal(1, TestKit.Listeners(typeof(PaletteSprite), "OnPaletteClick"));
 			Assert.Empty(Host.Errors);
 		}
 
@@ -66,7 +70,10 @@ namespace Tests
 		public void PaintingFillsMatchingCellsAndMarksFinishedColourDone()
 		{
 			TestKit kit = Open(10);
+			// A second manager is removed and counts nothing.
+			new GameObject("GameManager2").AddComponent<GameManager>();
 			kit.Run("frames 10");
+			Assert.Null(Host.FindPath("GameManager2"));
 			GameManager gm = GameManager.instance;
 			Assert.Equal(new[] { 13, 3 }, gm.ColorsLeft);
 			Tap(kit, "1", 1);
@@ -139,6 +146,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void APictureOfACategoryWithNoAchievementFinishesToo()
+		{
+			TestKit kit = Open(1);
+			kit.Run("frames 10");
+			for (int c = 1; c <= Host.FindPath("UI Root/Colors").transform.childCount; c++) {
+				kit.Run("click UI Root/Colors/Color" + c);
+				Tap(kit, c.ToString());
+			}
+			Assert.False(Host.FindPath("UI Root/Colors").activeSelf);
+			Assert.Equal(1, PlayerPrefs.GetInt("ColorsByNumbersPrize11"));
+			Assert.Contains("Analytics: ColorsByNumbers_CategoryBig_CompleteLevel1", kit.Output.ToString());
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void PinchZoomsAndShowsNumbersOneFingerPansInsideTheEdges()
 		{
 			TestKit kit = Open(9);
@@ -168,13 +190,15 @@ namespace Tests
 		public void PhotoSavesTheScreenWithAToastAndBlocksItsButton()
 		{
 			TestKit kit = Open(9);
-			string printed = kit.Run("frames 10", "click UI Root/SaveButton", "frames 1");
-			string file = printed.Substring(printed.IndexOf("Toast: Capture image at ") + 24).Split('\n')[0];
-			Assert.StartsWith("/mnt/sdcard/Pictures/Sequins_", file);
+			// Two saves within a second keep two files.
+			string printed = kit.Run("frames 10", "click UI Root/SaveButton", "frames 1", "click UI Root/SaveButton", "frames 1");
+			string[] files = printed.Split("Toast: Capture image at ").Skip(1).Select(t => t.Split('\n')[0]).ToArray();
+			Assert.Equal(2, files.Distinct().Count());
+			Assert.StartsWith("/mnt/sdcard/Pictures/Sequins_", files[0]);
 			Texture2D shot = new Texture2D(2, 2);
-			Assert.True(shot.LoadImage(File.ReadAllBytes(file)));
+			Assert.True(shot.LoadImage(File.ReadAllBytes(files[1])));
 			Assert.Equal(720, shot.width);
-			File.Delete(file);
+			Array.ForEach(files, File.Delete);
 			Assert.Empty(Directory.GetFiles(kit.Data, "*.png"));
 			Assert.NotNull(Host.FindPath("Toast(Clone)"));
 			kit.Run("click UI Root/PhotoButton", "frames 1");

@@ -108,7 +108,7 @@ namespace Tests
 		public void MadePresetsAreListedShownAndRemoved()
 		{
 			TestKit kit = new TestKit("Main");
-			string[] presets = { "0,1,1,7", "1,-1,3,4", "0,0,6,2" };
+			string[] presets = { "0,1,1,7", "1,-1,3,4", "0,0,-1,2" };
 			for (int i = 0; i < 3; i++) PlayerPrefs.SetString("Preset" + i, presets[i]);
 			PlayerPrefs.SetInt("PresetCounter", 2);
 			kit.Run("frames 1", "click UI Root/Menu/Make", "frames 40");
@@ -116,6 +116,7 @@ namespace Tests
 			Assert.Equal(new[] { 1, 2, 3 }, items.Select(i => i.makedNum));
 			Assert.Equal("default", items[1].side2.mainTexture.name);
 			Assert.Equal(Game.I.colors2[3], items[1].side1.color);
+			Assert.Equal(Game.I.grey, items[2].side1.color);
 
 			kit.Run("click UI Root/MakePanel/Presets/Preset(Clone)/Delete", "click UI Root/CellDialog/Remove", "frames 2");
 			Assert.Equal(new[] { presets[1], presets[2], presets[2] }, Enumerable.Range(0, 3).Select(i => PlayerPrefs.GetString("Preset" + i)));

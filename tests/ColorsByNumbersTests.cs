@@ -153,7 +153,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AnExceptionInATapIsLoggedAndPlayGoesOn()
+		public void ABigPictureCategoryFinishedHereShowsTheFinishedPicture()
 		{
 			TestKit kit = Open(9);
 			bool[] saved = Enumerable.Repeat(true, ColorsByNumbers.Instance.currentSequins.Count).ToArray();
@@ -164,9 +164,10 @@ namespace Tests
 			Pick(kit, int.Parse(last.number.GetComponent<TextMesh>().text));
 			Vector3 p = Camera.main.WorldToScreenPoint(last.transform.position);
 			kit.Run("down 0 " + (int)p.x + " " + (int)p.y, "up 0");
-			// Category 9 has no achievement: Ready throws, as the engine would log it.
-			Assert.Contains(Host.Errors, e => e.StartsWith("KeyNotFoundException"));
-			Assert.True(last.success && kit.Player.Execute("frames 1"));
+			// Category 9 has no achievement here; the picture still finishes.
+			Assert.True(last.success && TestKit.Active("UI Root/Play"));
+			Assert.Equal(Color.white, Camera.main.backgroundColor);
+			Assert.Empty(Host.Errors);
 		}
 
 		[Fact]

@@ -82,6 +82,10 @@ namespace Tests
 				Assert.DoesNotContain("Reward:", printed);
 				Assert.Contains("Currency" + prize.type + " = " + prize.num, printed);
 				Assert.Equal(1, stops);
+				// The last coin spent, the button stays off.
+				for (int i = 0; i < 3; i++) kit.Run("click UI Root/Menu/Bonus", Spin, "frames 50", "click UI Root/BonusPanel/Close");
+				Assert.Equal(0, roulette.coins);
+				Assert.False(roulette.theButton.enabled);
 				Assert.Empty(Host.Errors);
 			} finally {
 				Roulette.OnRouletteStopped -= Stopped;

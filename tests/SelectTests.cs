@@ -35,6 +35,9 @@ namespace Tests
 			kit.Run("click " + Panel + "MiddleMenu/Tab9");
 			Assert.True(TestKit.Active(Grid + "LockItemVideo1/BigPictureButton"));
 			kit.Run("click " + Panel + "MiddleMenu/Tab2");
+			// Main built again by the board's menu button: only the new menu hears its tabs.
+			kit.Run("click " + Panel + "Back", "click UI Root/Menu/heart", "click UI Root/GamePanel/MenuButton", "frames 2", "click UI Root/Menu/ColorsByNumbers", "frames 1");
+			Assert.Equal(1, TestKit.Listeners(typeof(MiddleMenuButton), "onPress"));
 
 			// Ten finished pictures of category 2 open its collection item; the saved tab shows again.
 			for (int i = 1; i <= 10; i++) PlayerPrefs.SetInt("ColorsByNumbersPrize2" + i, 1);

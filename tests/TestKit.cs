@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using SequinsPlayer;
 using UnityEngine;
@@ -36,6 +37,13 @@ namespace Tests
 		public static bool Active(string path)
 		{
 			return Host.FindPath(path).activeSelf;
+		}
+
+		/// <summary>How many handlers a script's static event holds.</summary>
+		public static int Listeners(System.Type type, string name)
+		{
+			System.Delegate handlers = (System.Delegate)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			return handlers == null ? 0 : handlers.GetInvocationList().Length;
 		}
 
 		public static T Find<T>(string path) where T : Component

@@ -42,6 +42,11 @@ namespace CustomSequin
             PictureImporter.OnHold += SetHold;
         }
 
+        private void OnDestroy()
+        {
+            PictureImporter.OnHold -= SetHold;
+        }
+
         
         // Update is called once per frame
         private void Update()

@@ -55,10 +55,9 @@ namespace CustomSequin
             emptyTexture.SetPixels(emptyPixels);
             emptyTexture.Apply();
 
-            // Progress fires once per ten rows, so each call adds 0.6 divided by the number of
-            // tens; 30 rows give 0.2 three times, 0.6 in all. Fewer than ten rows gives a step
-            // above 0.6.
-            var amount = 0.6f / (BlockCountY / 10f);
+            // Progress fires once for each started ten rows, so each call adds 0.6 divided by that
+            // count; 30 rows give 0.2 three times and 16 rows 0.3 twice, 0.6 in all.
+            var amount = 0.6f / Mathf.Ceil(BlockCountY / 10f);
 
             for (var i = 0; i < BlockCountY; i++)
             {

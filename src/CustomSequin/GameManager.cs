@@ -41,9 +41,10 @@ namespace CustomSequin
             {
                 instance = this;
             }
-            else if (instance == this)
+            else if (instance != this)
             {
                 Destroy(gameObject);
+                return;
             }
 
             // These are static events. Each fresh part of the load adds to the progress bar and

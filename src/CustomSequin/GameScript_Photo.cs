@@ -89,6 +89,7 @@ namespace CustomSequin
             Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
             screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             screenTexture.Apply();
+            Destroy(screenTexture);
 
             SwitchOffObjects(true);
             // The button ignores taps for the next six frames after the capture.
@@ -129,9 +130,10 @@ namespace CustomSequin
             screenTexture.Apply();
 
             byte[] dataToSave = screenTexture.EncodeToPNG();
-            // The name is productName, an underscore, a timestamp to the second and .png. Two
-            // captures in the same second share a name.
-            string fileName = productName + "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png";
+            Destroy(screenTexture);
+            // The name is productName, an underscore, a timestamp to the millisecond and .png, so
+            // two captures in the same second get two names.
+            string fileName = productName + "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + ".png";
             string path = Application.persistentDataPath;
             
             string writeDestination = path + "/" + fileName;
@@ -142,7 +144,6 @@ namespace CustomSequin
             string moveDestination = pathStart + "/" + fileName;
             if (File.Exists(writeDestination))
             {
-                // File.Move throws if a file of that name already exists at the destination.
                 File.Move(writeDestination, moveDestination);
             }
             MakeToast("Capture image at " + moveDestination);

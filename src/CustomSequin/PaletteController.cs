@@ -11,14 +11,18 @@ namespace CustomSequin
         PaletteSprite _currentPaletteSprite;
 
 
-        /// <summary>
-        /// Handlers are never removed, so enabling again adds them a second time.
-        /// </summary>
         void OnEnable()
         {
             PaletteSprite.OnPaletteClick += SetCurrentColor;
             PictureImporter.OnReset += ResetPalette;
             PictureImporter.OnColorDone += DisableColor;
+        }
+
+        void OnDisable()
+        {
+            PaletteSprite.OnPaletteClick -= SetCurrentColor;
+            PictureImporter.OnReset -= ResetPalette;
+            PictureImporter.OnColorDone -= DisableColor;
         }
 
         public PaletteSprite GetCurrentColor()
