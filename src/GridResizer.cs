@@ -83,9 +83,9 @@ public class GridResizer : MonoBehaviour {
 	/// </summary>
 	public void UpdateScroll () {
 		if (scroll) {
-			scroll.GetComponent<UIScrollView>().DisableSpring();
-			scroll.GetComponent<UIScrollView>().currentMomentum = Vector3.zero;
-			scroll.GetComponent<UIScrollView>().ResetPosition();
+			scroll.DisableSpring();
+			scroll.currentMomentum = Vector3.zero;
+			scroll.ResetPosition();
 		}
 	}
 

@@ -160,7 +160,7 @@ public class Item : MonoBehaviour
 		string savedPreset = PlayerPrefs.GetString(Game.I.presetName + (makedNum-1));
 		string[] separatedPreset = savedPreset.Split(',');
         
-        UnityEngine.Texture2D tmp;
+        Texture2D tmp;
 		int tmpNum;
 		int indexTmpColor;
         for (int i = 0; i < 2; i++)
@@ -174,7 +174,7 @@ public class Item : MonoBehaviour
 				}
             // Colour index 7 means plain white in the preview and -1 grey; any other index reads from
             // colors2, not from colors.
-            Color tmpColor = indexTmpColor == 7 ? Color.white : indexTmpColor == -1 ? Game.I.grey : Game.I.colors2[Convert.ToInt32(indexTmpColor)];
+            Color tmpColor = indexTmpColor == 7 ? Color.white : indexTmpColor == -1 ? Game.I.grey : Game.I.colors2[indexTmpColor];
             if (i == 0) {
 				side1.mainTexture = tmp;
 				side1.color = tmpColor;

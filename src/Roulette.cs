@@ -89,7 +89,7 @@ public class Roulette : MonoBehaviour
         }
         // Starting from the last end angle minus four turns keeps the wheel's visible heading, so
         // it does not jump when the tween restarts.
-        tr.from.z = GetComponent<TweenRotation>().to.z -1440;
+        tr.from.z = tr.to.z -1440;
         tr.to.z = 1440 + roulettePrizes[destination].angle;
 
         tr.ResetToBeginning();

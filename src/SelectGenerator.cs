@@ -57,7 +57,7 @@ public class SelectGenerator : MonoBehaviour
 
         for (int i = 0; i < itemsPerFrame; i++)
         {
-            GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab) as GameObject;
+            GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab);
 
 
             SelectItem selectItem = new SelectItem();
@@ -98,7 +98,7 @@ public class SelectGenerator : MonoBehaviour
         {
 
 
-            GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab) as GameObject;
+            GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab);
 
             SelectItem selectItem = new SelectItem();
             selectItem.lockItem = item.GetComponent<CustomVideoCountLI>();

@@ -35,7 +35,7 @@ public class SelectGeneratorCBN : MonoBehaviour {
         {
             for (int j = 1; j <= categories[i-1].numberOfElements; j++)
             {
-                GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab) as GameObject;
+                GameObject item = NGUITools.AddChild(gridScript.gameObject, lockItemPrefab);
 
                 SelectItem selectItem = new SelectItem();
                 selectItem.lockItem = item.GetComponent<CustomVideoCountLI>();

@@ -12,7 +12,7 @@ public class SequinsController : MonoBehaviour,
     #region Fields
     public static SequinsController I;
     public RectTransform main;
-    public UnityEngine.Camera cam;
+    public Camera cam;
     public List<PointerEventData> dataList = new List<PointerEventData>();
     public List<Finger> fingers = new List<Finger>();
     public List<GameObject> objs;

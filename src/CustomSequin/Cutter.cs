@@ -126,14 +126,14 @@ namespace CustomSequin
                     if (i % 2 == 0)
                     {
                         HorizontalSprites[i].transform.localPosition =
-                            new Vector3(0, -(float) fixedBlockHeight * i / scale / 2, 1);
+                            new Vector3(0, -fixedBlockHeight * i / scale / 2, 1);
                     }
                     else
                     {
                         // Odd rows move right by half a block. fixedBlockWidth / 2 is integer
                         // division, so an odd block width loses half a pixel.
                         HorizontalSprites[i].transform.localPosition =
-                            new Vector3(fixedBlockWidth / 2 / scale, -(float) fixedBlockHeight * i / scale / 2, 1);
+                            new Vector3(fixedBlockWidth / 2 / scale, -fixedBlockHeight * i / scale / 2, 1);
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace CustomSequin
                 for (var i = 0; i < BlockCountY; i++)
                 {
                     HorizontalSprites[i].transform.localPosition =
-                        new Vector3(0, -(float) fixedBlockHeight * i / scale, 1);
+                        new Vector3(0, -fixedBlockHeight * i / scale, 1);
                 }
             }
 
@@ -245,12 +245,12 @@ namespace CustomSequin
                     if (i % 2 == 0)
                     {
                         HorizontalSprites[i].transform.localPosition =
-                            new Vector3(0, -(float) fixedBlockHeight * i / scale / 2, 1);
+                            new Vector3(0, -fixedBlockHeight * i / scale / 2, 1);
                     }
                     else
                     {
                         HorizontalSprites[i].transform.localPosition =
-                            new Vector3(fixedBlockWidth / 2 / scale, -(float) fixedBlockHeight * i / scale / 2, 1);
+                            new Vector3(fixedBlockWidth / 2 / scale, -fixedBlockHeight * i / scale / 2, 1);
                     }
                 }
             }
@@ -259,7 +259,7 @@ namespace CustomSequin
                 for (var i = 0; i < BlockCountY; i++)
                 {
                     HorizontalSprites[i].transform.localPosition =
-                        new Vector3(0, -(float) fixedBlockHeight * i / scale, 1);
+                        new Vector3(0, -fixedBlockHeight * i / scale, 1);
                 }
             }
 

@@ -42,7 +42,7 @@ namespace CustomSequin
             // Texture pixels per local unit. With a 400 px texture and localWidth 4, ratio is 100
             // and a 50 px block is 0.5 units wide, so a touch at local x 0.3 gives coordX 2.3 and
             // cell 4.
-            float ratio = (float)width / localWidth;
+            float ratio = width / localWidth;
 
             float cellWidth = blockWidth / ratio;
             int cellIndex = Mathf.FloorToInt(coordX / cellWidth);
@@ -102,7 +102,7 @@ namespace CustomSequin
             localHeight = spriteRenderer.size.y;
             width = spriteRenderer.sprite.texture.width;
             height = spriteRenderer.sprite.texture.height;
-            float ratio = (float)width / localWidth;
+            float ratio = width / localWidth;
             int cells = width / blockWidth;
             float cellWidth = blockWidth / ratio;
             float cellHeight = height / ratio;
