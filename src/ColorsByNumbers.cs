@@ -129,8 +129,7 @@ public class ColorsByNumbers : MonoBehaviour
 		// After completion the camera eases back to size 4.5 by 0.1 per frame, so going from 2.5
 		// takes 20 frames.
 		if (unzoomCam) {
-			float ortScr = mainCam.orthographicSize;
-			ortScr = Mathf.MoveTowards (ortScr, 4.5f, 0.1f);
+			float ortScr = Mathf.MoveTowards (mainCam.orthographicSize, 4.5f, 0.1f);
 			mainCam.orthographicSize = ortScr;
 			secCam.orthographicSize = ortScr;
 			if (ortScr >= 4.5f) {

@@ -84,8 +84,7 @@ public class Item : MonoBehaviour
 	public void setTexturesFromResources(string firstSide, string secondSide)
 	{
 		if (Pet.Analytics.Instance) {
-			Pet.AnalitycsEvent ae = new Pet.AnalitycsEvent("MainPlay_" + itemCategory + "_SequinName_" + firstSide);
-			Pet.Analytics.Instance.AddLog(ae);
+			Pet.Analytics.Instance.AddLog(new Pet.AnalitycsEvent("MainPlay_" + itemCategory + "_SequinName_" + firstSide));
 		}
 
 		// A missing resource gives a null texture, which is passed on as it is.

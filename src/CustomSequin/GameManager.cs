@@ -159,9 +159,7 @@ namespace CustomSequin
                 JSONHelper.ToJson(ColorsLeft), Importer.sequin, Importer._blockCountX, Importer._blockCountY,
                 CellsToDraw, PaintedCounter);
 
-            string savestring = JsonUtility.ToJson(save);
-
-            return savestring;
+            return JsonUtility.ToJson(save);
         }
 
         public void LoadSave(string str)

@@ -134,9 +134,7 @@ namespace CustomSequin
             // The name is productName, an underscore, a timestamp to the millisecond and .png, so
             // two captures in the same second get two names.
             string fileName = productName + "_" + DateTime.Now.ToString("yyyy-MM-dd-HHmmss-fff") + ".png";
-            string path = Application.persistentDataPath;
-            
-            string writeDestination = path + "/" + fileName;
+            string writeDestination = Application.persistentDataPath + "/" + fileName;
             // Written to persistentDataPath first, then moved to the pictures folder.
             File.WriteAllBytes(writeDestination, dataToSave);
 
