@@ -197,7 +197,7 @@ public class ColorsByNumbers : MonoBehaviour
 							countNumbers[System.Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
 							// Progress is written on every fill, so quitting mid-picture loses
 							// nothing.
-							Serialization.SaveToBinnary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
+							Serialization.SaveToBinary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
 
 							percentPrefKey = "ColorsByNumbersProcent" + category + index;
 							// Categories above 10 use underscores in the key; without them,
@@ -294,7 +294,7 @@ public class ColorsByNumbers : MonoBehaviour
 							counterSuccess++;
                             successSequins[sequin.index] = true;
 							countNumbers[System.Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
-							Serialization.SaveToBinnary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
+							Serialization.SaveToBinary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
 
 							percentPrefKey = "ColorsByNumbersProcent" + category + index;
 							if (category > 10) {
@@ -447,8 +447,8 @@ public class ColorsByNumbers : MonoBehaviour
 		isPlaying = true;
 
         unzoomCam = true;
-		foreach (GameObject clre in pickerGridObjs) {
-			clre.SetActive (false);
+		foreach (GameObject pickerGrid in pickerGridObjs) {
+			pickerGrid.SetActive (false);
 		}
 		playBtn.SetActive (true);
 		selectBtn.SetActive (true);
@@ -456,14 +456,14 @@ public class ColorsByNumbers : MonoBehaviour
 		ColorsByNumbersHints.Instance.HintForAd.gameObject.SetActive (false);
 
 		ColorsByNumbersHints.Instance.stopTimer = true;
-		string str = "ColorsByNumbersPrize" + category + index;
+		string prizeKey = "ColorsByNumbersPrize" + category + index;
 		if (category > 10) {
-			str = "ColorsByNumbersPrize_" + category + "_" + index;
+			prizeKey = "ColorsByNumbersPrize_" + category + "_" + index;
 		}
 		// The prize key marks a picture as finished for good; achievements and the analytics event
 		// are sent only the first time.
-		if (!PlayerPrefs.HasKey (str)) {
-			PlayerPrefs.SetInt (str, 1);
+		if (!PlayerPrefs.HasKey (prizeKey)) {
+			PlayerPrefs.SetInt (prizeKey, 1);
             if (AchieveManager.Instance != null)
             {
                 // This runs after the prize key is set, and the helper counts the prize keys now,
@@ -539,25 +539,25 @@ public class ColorsByNumbers : MonoBehaviour
 			if (child.GetComponent<Sequin>().materials[1].name == "Sequin") {
 				// Each sequin's uv[3] is mapped into the picture with a fixed scale and shift; the
 				// two sequin materials use slightly different shifts.
-				Color tmp = currentTexture.GetPixel ((int)((child.GetComponent<Sequin> ().uv [3].x * 1.62f - 0.363f) * currentTexture.width), (int)((child.GetComponent<Sequin> ().uv [3].y * 1.131f - 0.181f) * currentTexture.height));
-				CheckColor (tmp, child);
+				Color pixel = currentTexture.GetPixel ((int)((child.GetComponent<Sequin> ().uv [3].x * 1.62f - 0.363f) * currentTexture.width), (int)((child.GetComponent<Sequin> ().uv [3].y * 1.131f - 0.181f) * currentTexture.height));
+				CheckColor (pixel, child);
 			}
 			if (child.GetComponent<Sequin>().materials[1].name == "Sequin 1") {
-				Color tmp = currentTexture.GetPixel ((int)((child.GetComponent<Sequin> ().uv [3].x * 1.62f - 0.325f) * currentTexture.width), (int)((child.GetComponent<Sequin> ().uv [3].y * 1.131f - 0.16f) * currentTexture.height));
-				CheckColor (tmp, child);
+				Color pixel = currentTexture.GetPixel ((int)((child.GetComponent<Sequin> ().uv [3].x * 1.62f - 0.325f) * currentTexture.width), (int)((child.GetComponent<Sequin> ().uv [3].y * 1.131f - 0.16f) * currentTexture.height));
+				CheckColor (pixel, child);
 			}
 		}
 
-		bool isLoad = Serialization.LoadFromBinnary (saveFilePath + saveFilePrefix + category + "_" + index, out successSequins);
+		bool isLoad = Serialization.LoadFromBinary (saveFilePath + saveFilePrefix + category + "_" + index, out successSequins);
 		if (isLoad)
         {
-			string str = "ColorsByNumbersPrize" + category + index;
+			string prizeKey = "ColorsByNumbersPrize" + category + index;
 			if (category > 10) {
-				str = "ColorsByNumbersPrize_" + category + "_" + index;
+				prizeKey = "ColorsByNumbersPrize_" + category + "_" + index;
 			}
 			// A save shorter than the current sequin count for a picture already marked finished
 			// is treated as fully filled, so the cell indexing below stays in range.
-			if (successSequins.Length < currentSequins.Count && PlayerPrefs.HasKey(str))
+			if (successSequins.Length < currentSequins.Count && PlayerPrefs.HasKey(prizeKey))
             {
 				Debug.Log("ERROR!");
 				successSequins = new bool[currentSequins.Count];

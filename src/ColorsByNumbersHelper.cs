@@ -67,12 +67,12 @@ public class ColorsByNumbersHelper : MonoBehaviour
 			}
 			for (int i = 1; i <= forSteps; i++)
 			{
-				string str = "ColorsByNumbersPrize" + (j + 1) + i;
+				string prizeKey = "ColorsByNumbersPrize" + (j + 1) + i;
 				if (j + 1 > 10)
 				{
-					str = "ColorsByNumbersPrize_" + (j + 1) + "_" + i;
+					prizeKey = "ColorsByNumbersPrize_" + (j + 1) + "_" + i;
 				}
-				if (PlayerPrefs.HasKey(str))
+				if (PlayerPrefs.HasKey(prizeKey))
 				{
 					tmpList.levels.Add(true);
 					tmpList.completeLevels++;
@@ -103,12 +103,12 @@ public class ColorsByNumbersHelper : MonoBehaviour
 		}
 		for (int i = 1; i <= forSteps; i++)
         {
-			string str = "ColorsByNumbersPrize" + (categoryIndex + 1) + i;
+			string prizeKey = "ColorsByNumbersPrize" + (categoryIndex + 1) + i;
 			if (categoryIndex + 1 > 10)
 			{
-				str = "ColorsByNumbersPrize_" + (categoryIndex + 1) + "_" + i;
+				prizeKey = "ColorsByNumbersPrize_" + (categoryIndex + 1) + "_" + i;
 			}
-			if (PlayerPrefs.HasKey(str))
+			if (PlayerPrefs.HasKey(prizeKey))
 			{
 				result++;
 			}

@@ -147,8 +147,8 @@ public class Item : MonoBehaviour
         for (int i = 0; i < 2; i++)
         {
             Texture2D Tex = Resources.Load("Color/" + separatedPreset[i])as Texture2D;
-            Color tmpColor = Convert.ToInt32(separatedPreset[i + 2]) == -1 ? Game.I.grey : Game.I.colors[Convert.ToInt32(separatedPreset[i + 2])];
-            Segmenting.I.SetTexture(Tex, i, tmpColor);
+            Color sideColor = Convert.ToInt32(separatedPreset[i + 2]) == -1 ? Game.I.grey : Game.I.colors[Convert.ToInt32(separatedPreset[i + 2])];
+            Segmenting.I.SetTexture(Tex, i, sideColor);
         }
  
 		Game.I.ShowGame(true);
@@ -159,27 +159,27 @@ public class Item : MonoBehaviour
 		string savedPreset = PlayerPrefs.GetString(Game.I.presetName + (makedNum-1));
 		string[] separatedPreset = savedPreset.Split(',');
         
-        Texture2D tmp;
-		int tmpNum;
-		int indexTmpColor;
+        Texture2D texture;
+		int textureIndex;
+		int colorIndex;
         for (int i = 0; i < 2; i++)
         {
-			tmpNum = Convert.ToInt32(separatedPreset[i]);
-			indexTmpColor = Convert.ToInt32(separatedPreset[i + 2]);
-			if (tmpNum > -1) {
-				tmp = Resources.Load("Color/" + separatedPreset[i])as Texture2D;
+			textureIndex = Convert.ToInt32(separatedPreset[i]);
+			colorIndex = Convert.ToInt32(separatedPreset[i + 2]);
+			if (textureIndex > -1) {
+				texture = Resources.Load("Color/" + separatedPreset[i])as Texture2D;
 				} else {
-					tmp = Resources.Load("default")as Texture2D;
+					texture = Resources.Load("default")as Texture2D;
 				}
             // Colour index 7 means plain white in the preview and -1 grey; any other index reads from
             // colors2, not from colors.
-            Color tmpColor = indexTmpColor == 7 ? Color.white : indexTmpColor == -1 ? Game.I.grey : Game.I.colors2[indexTmpColor];
+            Color sideColor = colorIndex == 7 ? Color.white : colorIndex == -1 ? Game.I.grey : Game.I.colors2[colorIndex];
             if (i == 0) {
-				side1.mainTexture = tmp;
-				side1.color = tmpColor;
+				side1.mainTexture = texture;
+				side1.color = sideColor;
 			} else {
-				side2.mainTexture = tmp;
-				side2.color = tmpColor;
+				side2.mainTexture = texture;
+				side2.color = sideColor;
 			}
         }
 

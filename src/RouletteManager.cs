@@ -13,7 +13,7 @@ public class RouletteManager : MonoBehaviour {
 
         public int randomMultiplier = 10;
         public Vector2 randomValues = new Vector2 (10,200);
-        public void SetRandomQuantuty ()
+        public void SetRandomQuantity ()
         {
             // The cast applies before the multiplier, so the quantity is always a whole multiple
             // of randomMultiplier. For example, 57.8 becomes 57, times 10 gives 570.
@@ -39,7 +39,7 @@ public class RouletteManager : MonoBehaviour {
                 // Chances are split evenly with integer division. With 3 items each gets 33, so
                 // the sum is 99, and a roll of 99 falls back to prize 0.
                 item.chance = (int)(100f / items.Length);
-                item.SetRandomQuantuty();
+                item.SetRandomQuantity();
             }
             // Sectors are spaced evenly: 4 items give 0, 90, 180 and 270. The half offset adds 45
             // to each, putting the angle at the sector's centre.

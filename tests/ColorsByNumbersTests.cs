@@ -127,7 +127,7 @@ namespace Tests
 			bool[] saved = Enumerable.Repeat(true, 38).ToArray();
 			saved[0] = false; // the first sequin: stem (1, 4)
 			Directory.CreateDirectory(Path.Combine(kit.Data, "Saves/ColorsByNumbers"));
-			Serialization.SaveToBinnary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_1_1"), saved);
+			Serialization.SaveToBinary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_1_1"), saved);
 			for (int c = 2; c <= 7; c++) PlayerPrefs.SetInt("ColorsByNumbersPrize" + c + "1", 1);
 			kit = Open(1, kit.Data);
 			Pinch(kit);
@@ -158,7 +158,7 @@ namespace Tests
 			TestKit kit = Open(9);
 			bool[] saved = Enumerable.Repeat(true, ColorsByNumbers.Instance.currentSequins.Count).ToArray();
 			saved[0] = false;
-			Serialization.SaveToBinnary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_9_1"), saved);
+			Serialization.SaveToBinary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_9_1"), saved);
 			kit = Open(9, kit.Data);
 			Sequin last = ColorsByNumbers.Instance.currentSequins.Single(s => !s.success);
 			Pick(kit, int.Parse(last.number.GetComponent<TextMesh>().text));
@@ -180,7 +180,7 @@ namespace Tests
 			Tap(kit, 8, 3);
 			Tap(kit, 8, 4);
 			Assert.Contains("ColorsByNumbersPrize_11_1 = 1", kit.Run("prefs"));
-			Serialization.SaveToBinnary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_11_1"), new bool[2]);
+			Serialization.SaveToBinary(Path.Combine(kit.Data, "Saves/ColorsByNumbers/Picture_11_1"), new bool[2]);
 			string printed = Open(11, kit.Data).Run("prefs");
 			Assert.True(ColorsByNumbers.Instance.currentSequins.All(s => s.success));
 			Assert.True(TestKit.Find<Transform>("UI Root/Play").gameObject.activeSelf);

@@ -7,7 +7,7 @@ namespace TalleTix
 	/// </summary>
 	public static class Serialization
 	{
-		public static void SaveToBinnary(string path, bool[] values)
+		public static void SaveToBinary(string path, bool[] values)
 		{
 			using (BinaryWriter writer = new BinaryWriter(File.Create(path))) {
 				writer.Write(values.Length);
@@ -17,7 +17,7 @@ namespace TalleTix
 			}
 		}
 
-		public static bool LoadFromBinnary(string path, out bool[] values)
+		public static bool LoadFromBinary(string path, out bool[] values)
 		{
 			values = null;
 			if (!File.Exists(path)) {
