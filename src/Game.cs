@@ -10,7 +10,7 @@ public class Game : MonoBehaviour
 	public static Game I;
 
 	public enum Mode { Sequins, Make, ColorsByNumbers, Quiz, QuizLevels }
-	// The numbers are the ones MenuButton stores under "MenuState".
+	// MenuButton stores these numbers under "MenuState"; Game.Start reads them back.
 	public enum MenuState { Game = 0, Main = 1, Make = 2, Photo = 3, Painter = 4, Symmetry = 6, Quiz = 7, ColorsByNumbers = 9 }
 
 	public Mode mode;

@@ -7,8 +7,8 @@ public class MenuButton : MonoBehaviour {
         {
             AdMob.Instance.ShowInterstitialBanner();
         }
-        // The MenuState values stored in prefs (2, 6, 7, 9) tell the next scene which menu to
-        // open; the loading screen is shown for every state.
+        // The MenuState stored in prefs tells the next scene which menu to open; the loading screen
+        // is shown for every state.
         switch (Game.I.menuState) {
 		case Game.MenuState.Game:
 			Game.I.ShowMain (true);
@@ -31,7 +31,7 @@ public class MenuButton : MonoBehaviour {
 			}
 			break;
 		case Game.MenuState.Make:
-			PlayerPrefs.SetInt("MenuState",2);
+			PlayerPrefs.SetInt("MenuState", (int)Game.MenuState.Make);
 			break;
 		case Game.MenuState.Photo:
 			Game.I.ShowMain (true);
@@ -40,15 +40,15 @@ public class MenuButton : MonoBehaviour {
 			Game.I.ShowMain (true);
 			break;
 		case Game.MenuState.Symmetry:
-			PlayerPrefs.SetInt("MenuState",6);
+			PlayerPrefs.SetInt("MenuState", (int)Game.MenuState.Symmetry);
 			break;
 		case Game.MenuState.Quiz:
-			PlayerPrefs.SetInt("MenuState",7);
+			PlayerPrefs.SetInt("MenuState", (int)Game.MenuState.Quiz);
 			// Stars are saved before the loading screen replaces the quiz.
 			Quiz.I.SaveStars();
 			break;
 		case Game.MenuState.ColorsByNumbers:
-			PlayerPrefs.SetInt("MenuState",9);
+			PlayerPrefs.SetInt("MenuState", (int)Game.MenuState.ColorsByNumbers);
 			break;
 		}
 
