@@ -194,7 +194,7 @@ public class ColorsByNumbers : MonoBehaviour
                             successSequins[sequin.index] = true;
 							// The label text is the 1-based palette number, so subtracting 1 gives
 							// the countNumbers slot.
-							countNumbers[System.Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
+							countNumbers[Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
 							// Progress is written on every fill, so quitting mid-picture loses
 							// nothing.
 							Serialization.SaveToBinary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
@@ -293,7 +293,7 @@ public class ColorsByNumbers : MonoBehaviour
 							sequin.success = true;
 							counterSuccess++;
                             successSequins[sequin.index] = true;
-							countNumbers[System.Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
+							countNumbers[Convert.ToInt32 (sequin.number.GetComponent<TextMesh>().text) - 1]--;
 							Serialization.SaveToBinary (saveFilePath + saveFilePrefix + category + "_" + index, successSequins);
 
 							percentPrefKey = "ColorsByNumbersProcent" + category + index;
@@ -574,7 +574,7 @@ public class ColorsByNumbers : MonoBehaviour
                     currentSequins[i].number.SetActive(false);
 					currentSequins[i].success = true;
 					counterSuccess++;
-					countNumbers[System.Convert.ToInt32(currentSequins[i].number.GetComponent<TextMesh>().text) - 1]--;
+					countNumbers[Convert.ToInt32(currentSequins[i].number.GetComponent<TextMesh>().text) - 1]--;
                 }
             }
         }
@@ -604,9 +604,9 @@ public class ColorsByNumbers : MonoBehaviour
 		bool background = false;
 		// Rounding to one decimal merges near-identical pixel colours into one palette entry; a
 		// colour with all channels above 0.9 after rounding becomes background.
-		clr.r = (float)System.Math.Round (clr.r, 1);
-		clr.g = (float)System.Math.Round (clr.g, 1);
-		clr.b = (float)System.Math.Round (clr.b, 1);
+		clr.r = (float)Math.Round (clr.r, 1);
+		clr.g = (float)Math.Round (clr.g, 1);
+		clr.b = (float)Math.Round (clr.b, 1);
 		if (clr.r > 0.9f && clr.g > 0.9f && clr.b > 0.9f) {
 			background = true;
 		}
